@@ -202,6 +202,8 @@ public class gamelogic : MonoBehaviour
 			{gamePaused = false;}
 			// The stage played is the saved level plus the bought starting-stage offset.
 			level = d.level + d.startStage;
+			// The shots below are split by the clip size of the weapon in hand.
+			weaponID = d.weapon;
 		}
 		else
 		{
