@@ -169,10 +169,11 @@ public class data : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// soomlaGolds keeps the old value until SoomlaUpdate runs.
+	/// A negative amount takes. soomlaGolds is refreshed at once.
 	/// </summary>
 	public void GiveGold(int amount) {
 		StoreInventory.GiveItem("gold", amount);
+		SoomlaUpdate();
 	}
 
 	public void SoomlaUpdate() {

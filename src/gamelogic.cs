@@ -275,6 +275,7 @@ public class gamelogic : MonoBehaviour
 		if(GOdata!=null)
 		{
 			d.weapon = weaponTake;
+			d.Save ("weapon",d.weapon);
 		}
 		
 		for(int i=0;i<weaponTexture.Length;i++)
@@ -997,6 +998,7 @@ public class gamelogic : MonoBehaviour
 					// Adding 2^n sets bit n only because this branch runs when the bit is clear.
 					d.weaponInventory = d.weaponInventory + (int)(Mathf.Pow(2,weaponPaginator));
 					d.Save ("weaponInventory",d.weaponInventory);
+					d.GiveGold(weaponCost[weaponPaginator]*-1);
 					TakeWeapon(weaponPaginator);
 				}
 			}

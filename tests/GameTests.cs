@@ -88,12 +88,15 @@ public class GameTests {
 		screen = Do("click NEXT STAGE");
 		Assert.Contains("box: Season 1, The City (episode 2/5)", screen);
 		Assert.Contains("label: Zombies: 12", screen);
+		Do("click Menu");
+		Assert.Contains("leaderboard LEADERBOARD_ID_PLACEHOLDER_1: 1\n", Do("click LEADERBOARDS"));
 		Launch(folder);
 		Do("click PLAY");
 		screen = Do("click Menu");
 		Assert.Contains("box: Season 1, The City (episode 2/5)", screen);
 		Assert.Contains("label: Total Kills: 10", screen);
 		Assert.Contains("label: Highest stage: 1", screen);
+		Assert.Contains("label: Credits: 2", screen);
 	}
 
 	[Fact]
@@ -153,5 +156,151 @@ public class GameTests {
 		screen = Do("click CONTINUE");
 		Assert.Contains("label: Zombies: 9", screen);
 		Assert.NotEqual(Zombies(screen), Zombies(Do("wait 1")));
+	}
+
+	// From the start menu into the BUY CREDITS screen, with the market paying when asked.
+	static void BuyCredits(string pack) {
+		Do("click PLAY");
+		Do("click Menu");
+		Do("click BUY CREDITS");
+		Market.Pays = true;
+		Do("click BUY " + pack + " CREDITS");
+		Market.Pays = false;
+	}
+
+	[Fact]
+	public void CreditPacksGoToTheMarketWhichAnswersUnpaid() {
+		Launch();
+		Do("click PLAY");
+		Do("click Menu");
+		Do("click BUY CREDITS");
+		string[] packs = { "100", "1000", "5000" };
+		for (int i = 0; i < 3; i++) {
+			string screen = Do("click BUY " + packs[i] + " CREDITS");
+			Assert.Contains("market: gold_pack_" + i + " unpaid", screen);
+			Assert.Contains("label: Credits: 0", screen);
+		}
+		Market.Pays = true;
+		Assert.Contains("label: Credits: 5000", Do("click BUY 5000 CREDITS"));
+		Assert.Equal(5000, Data.soomlaGolds);
+	}
+
+	[Fact]
+	public void BuyingAWeaponChargesItTakesItAndTheNextLaunchKeepsIt() {
+		string folder = Directory.CreateTempSubdirectory().FullName;
+		Launch(folder);
+		BuyCredits("1000");
+		Do("click BUY WEAPON");
+		string screen = Do("click NEXT");
+		Assert.Contains("texture: weapon1", screen);
+		Assert.Contains("label: COST:\\n100c", screen);
+		Assert.Contains("label: CLIP SIZE:\\n8", screen);
+		screen = Do("click BUY");
+		Assert.Contains("label: Credits: 900", screen);
+		Assert.Contains("label: SELECTED", screen);
+		Assert.Contains("button: TAKE", Do("click PREV"));
+		Assert.Contains("button (dimmed): BUY", Do("click PREV"));
+		// The stage's 10 shots, 4 loaded and a clip of 6, become a clip of 8 and 2 loaded.
+		screen = Do("click CONTINUE");
+		Assert.Contains("texture: weapon1", screen);
+		Assert.Contains("label: Clip: 1", screen);
+		Assert.Contains("label: 2", screen);
+		// A new stage splits its shots by the weapon in hand in the same way.
+		Launch(folder);
+		screen = Do("click PLAY");
+		Assert.Contains("texture: weapon1", screen);
+		Assert.Contains("label: Clip: 1", screen);
+		Assert.Contains("label: 2", screen);
+		Do("click Menu");
+		screen = Do("click BUY WEAPON");
+		Assert.Contains("label: Credits: 900", screen);
+		Assert.Contains("label: SELECTED", screen);
+		Assert.Contains("button: TAKE", Do("click PREV"));
+		Assert.Contains("label: SELECTED", Do("click TAKE"));
+	}
+
+	[Fact]
+	public void ExtrasRaiseTheStartingStageAndLivesForTheirCost() {
+		string folder = Directory.CreateTempSubdirectory().FullName;
+		Launch(folder);
+		Do("click PLAY");
+		Do("click Menu");
+		Assert.Equal(2, Regex.Matches(Do("click BUY EXTRA"), "button \\(dimmed\\): INCREASE").Count);
+		Do("click MAIN MENU");
+		Do("click CONTINUE");
+		BuyCredits("1000");
+		Do("click BUY EXTRA");
+		for (int i = 0; i < 5; i++) {
+			Do("click INCREASE STARTING STAGE");
+		}
+		string screen = Do("click INCREASE STARTING STAGE #2");
+		// 1000 - (100 + 110 + 120 + 130 + 140) - 200 leaves 200: the next stage (150) is
+		// affordable, the next life (300) is not.
+		Assert.Contains("label: Credits: 200", screen);
+		Assert.Contains("label: Game start at stage 5\\n(Increase cost 150 credits)", screen);
+		Assert.Contains("label: Game start with 4 lifes.\\n(Increase cost 300 credits)", screen);
+		Assert.Contains("button: INCREASE STARTING STAGE\nlabel: Game start with 4 lifes.\\n(Increase cost 300 credits)\nbutton (dimmed): INCREASE STARTING STAGE", screen);
+		screen = Launch(folder);
+		Assert.Contains("box: Season 2, The Country (episode 1/5)", screen);
+		Assert.Contains("background: background1", screen);
+		Assert.Contains("label: Life: 4", screen);
+	}
+
+	[Fact]
+	public void OptionsMuteSaveSignOutAndOpenTheAddresses() {
+		string folder = Directory.CreateTempSubdirectory().FullName;
+		Launch(folder);
+		Do("click PLAY");
+		Do("click Menu");
+		Do("click OPTIONS");
+		Assert.Contains("button: ENABLE AUDIO", Do("click MUTE AUDIO"));
+		Assert.Equal(0, AudioListener.volume);
+		Assert.Contains("button: SIGN IN", Do("click SIGN OUT"));
+		Assert.Contains("button: SIGN OUT", Do("click SIGN IN"));
+		Assert.Contains("open URL: https://play.google.com/store/apps/dev?id=DEVELOPER_ID", Do("click MORE GAMES"));
+		Assert.Contains("open URL: https://www.facebook.com/FACEBOOK_PAGE/", Do("click FACEBOOK"));
+		Assert.Contains("open URL: http://studio.example/p/donations.html", Do("click SUPPORT DEVELOPER"));
+		Launch(folder);
+		Assert.Equal(0, AudioListener.volume);
+		Do("click PLAY");
+		Do("click Menu");
+		Do("click OPTIONS");
+		Assert.Contains("button: MUTE AUDIO", Do("click ENABLE AUDIO"));
+		Assert.Equal(1, AudioListener.volume);
+	}
+
+	[Fact]
+	public void ScoresReachTheLeaderboardsOnlyWhileSignedIn() {
+		Launch();
+		Do("click PLAY");
+		string screen = Do("wait 1");
+		Do(screen.Contains("(left)") ? "left" : "right");
+		Do("wait 6");
+		Do("click Menu");
+		screen = Do("click LEADERBOARDS");
+		Assert.Contains("leaderboard LEADERBOARD_ID_PLACEHOLDER_0: 1\n", screen);
+		Assert.Contains("leaderboard LEADERBOARD_ID_PLACEHOLDER_2: 1\n", screen);
+		Do("click OPTIONS");
+		Do("click SIGN OUT");
+		Do("click CONTINUE");
+		Do("click Restart Stage");
+		Assert.Contains("label: Stage Failed!", Do("wait 6"));
+		Do("click Menu");
+		Do("click SIGN IN");
+		Assert.Equal(screen.Split('\n').Where(l => l.StartsWith("leaderboard")), Do("click LEADERBOARDS").Split('\n').Where(l => l.StartsWith("leaderboard")));
+	}
+
+	[Fact]
+	public void ZAssetsPacksAreFoundByIdAndNameTheirCurrency() {
+		Launch();
+		Assert.Same(ZAssets.CREDIT, StoreInfo.GetItemByItemId(ZAssets.CREDIT_ITEM_ID));
+		Assert.Same(ZAssets.GOLD, StoreInfo.GetItemByItemId(ZAssets.GOLD_ITEM_ID));
+		VirtualCurrencyPack[] packs = new ZAssets().GetCurrencyPacks();
+		Assert.Equal(7, packs.Length);
+		foreach (VirtualCurrencyPack pack in packs) {
+			Assert.Same(pack, StoreInfo.GetItemByItemId(((PurchaseWithMarket)pack.PurchaseType).ProductId));
+			Assert.IsType<VirtualCurrency>(StoreInfo.GetItemByItemId(pack.CurrencyItemId));
+		}
+		Assert.Throws<VirtualItemNotFoundException>(() => StoreInfo.GetItemByItemId("gold_pack_4"));
 	}
 }
