@@ -39,8 +39,9 @@ public static class Host {
 	/// click TEXT [#N], left, right, touch X Y (origin bottom left) or wait S; then the screen.
 	/// </summary>
 	public static void Command(string line) {
-		string[] words = line.Trim().Split(' ');
-		Match click = Regex.Match(line.Trim(), @"^click (.+?)(?: #(\d+))?$");
+		line = line.Trim();
+		string[] words = line.Split(' ');
+		Match click = Regex.Match(line, @"^click (.+?)(?: #(\d+))?$");
 		if (click.Success) {
 			string caption = click.Groups[1].Value;
 			int n = click.Groups[2].Success ? int.Parse(click.Groups[2].Value) : 1;

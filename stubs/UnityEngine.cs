@@ -37,7 +37,7 @@ namespace UnityEngine {
 		internal static List<GameObject> scene = new List<GameObject>();
 		internal List<Component> components = new List<Component>();
 		internal bool kept;
-		bool active = true;
+		internal bool active = true;
 		public Transform transform = new Transform();
 
 		public GameObject(string name) {
@@ -82,10 +82,6 @@ namespace UnityEngine {
 		internal void Attach(Component component) {
 			component.gameObject = this;
 			components.Add(component);
-		}
-
-		internal bool Live() {
-			return active && scene.Contains(this);
 		}
 	}
 
@@ -161,7 +157,7 @@ namespace UnityEngine {
 		}
 
 		static List<MonoBehaviour> Behaviours() {
-			return GameObject.scene.Where(o => o.Live()).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+			return GameObject.scene.Where(o => o.active).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 		}
 	}
 
