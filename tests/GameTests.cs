@@ -158,30 +158,32 @@ public class GameTests {
 		Assert.NotEqual(Zombies(screen), Zombies(Do("wait 1")));
 	}
 
-	// From the start menu into the BUY CREDITS screen, with the market paying when asked.
-	static void BuyCredits(string pack) {
+	// From the start menu, through PLAY and Menu, to a screen of the menu column.
+	static string FromStartMenu(string item) {
 		Do("click PLAY");
 		Do("click Menu");
-		Do("click BUY CREDITS");
+		return Do("click " + item);
+	}
+
+	// On the BUY CREDITS screen: a pack bought with the market paying.
+	static string PaidPurchase(string pack) {
 		Market.Pays = true;
-		Do("click BUY " + pack + " CREDITS");
+		string screen = Do("click BUY " + pack + " CREDITS");
 		Market.Pays = false;
+		return screen;
 	}
 
 	[Fact]
 	public void CreditPacksGoToTheMarketWhichAnswersUnpaid() {
 		Launch();
-		Do("click PLAY");
-		Do("click Menu");
-		Do("click BUY CREDITS");
+		FromStartMenu("BUY CREDITS");
 		string[] packs = { "100", "1000", "5000" };
 		for (int i = 0; i < 3; i++) {
 			string screen = Do("click BUY " + packs[i] + " CREDITS");
 			Assert.Contains("market: gold_pack_" + i + " unpaid", screen);
 			Assert.Contains("label: Credits: 0", screen);
 		}
-		Market.Pays = true;
-		Assert.Contains("label: Credits: 5000", Do("click BUY 5000 CREDITS"));
+		Assert.Contains("label: Credits: 5000", PaidPurchase("5000"));
 		Assert.Equal(5000, Data.soomlaGolds);
 	}
 
@@ -189,7 +191,8 @@ public class GameTests {
 	public void BuyingAWeaponChargesItTakesItAndTheNextLaunchKeepsIt() {
 		string folder = Directory.CreateTempSubdirectory().FullName;
 		Launch(folder);
-		BuyCredits("1000");
+		FromStartMenu("BUY CREDITS");
+		PaidPurchase("1000");
 		Do("click BUY WEAPON");
 		string screen = Do("click NEXT");
 		Assert.Contains("texture: weapon1", screen);
@@ -223,12 +226,9 @@ public class GameTests {
 	public void ExtrasRaiseTheStartingStageAndLivesForTheirCost() {
 		string folder = Directory.CreateTempSubdirectory().FullName;
 		Launch(folder);
-		Do("click PLAY");
-		Do("click Menu");
-		Assert.Equal(2, Regex.Matches(Do("click BUY EXTRA"), "button \\(dimmed\\): INCREASE").Count);
-		Do("click MAIN MENU");
-		Do("click CONTINUE");
-		BuyCredits("1000");
+		Assert.Equal(2, Regex.Matches(FromStartMenu("BUY EXTRA"), "button \\(dimmed\\): INCREASE").Count);
+		Do("click BUY CREDITS");
+		PaidPurchase("1000");
 		Do("click BUY EXTRA");
 		for (int i = 0; i < 5; i++) {
 			Do("click INCREASE STARTING STAGE");
@@ -250,9 +250,7 @@ public class GameTests {
 	public void OptionsMuteSaveSignOutAndOpenTheAddresses() {
 		string folder = Directory.CreateTempSubdirectory().FullName;
 		Launch(folder);
-		Do("click PLAY");
-		Do("click Menu");
-		Do("click OPTIONS");
+		FromStartMenu("OPTIONS");
 		Assert.Contains("button: ENABLE AUDIO", Do("click MUTE AUDIO"));
 		Assert.Equal(0, AudioListener.volume);
 		Assert.Contains("button: SIGN IN", Do("click SIGN OUT"));
@@ -262,9 +260,7 @@ public class GameTests {
 		Assert.Contains("open URL: http://studio.example/p/donations.html", Do("click SUPPORT DEVELOPER"));
 		Launch(folder);
 		Assert.Equal(0, AudioListener.volume);
-		Do("click PLAY");
-		Do("click Menu");
-		Do("click OPTIONS");
+		FromStartMenu("OPTIONS");
 		Assert.Contains("button: MUTE AUDIO", Do("click ENABLE AUDIO"));
 		Assert.Equal(1, AudioListener.volume);
 	}
