@@ -334,11 +334,11 @@ public class gamelogic : MonoBehaviour
 		float genextmin = 0f;
 		if(GOdata!=null)
 		{
-			// The subtracted head start grows with level but is never below 0.5 s. Example: level
-			// 0 gives 0.5, level 30 gives 0.5 - 0.6, clamped to 0.5. Without a data object it
-			// stays 0.
-			genextmin = 0.5f - (float)(level)/50f;
-			if(genextmin<0.5f)
+			// The subtracted head start grows with level but is never above 0.5 s. Example: level
+			// 0 gives 0, level 10 gives 0.2, level 30 gives 0.6, clamped to 0.5. Without a data
+			// object it stays 0.
+			genextmin = (float)(level)/50f;
+			if(genextmin>0.5f)
 			{genextmin = 0.5f;}
 		}
 		// Next spawn time is 1 to 1.25 s ahead, minus the head start. Example: with 0.5

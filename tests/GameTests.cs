@@ -65,13 +65,13 @@ public class GameTests {
 	public void PlayStartsAStageWithZombiesWalkingIn() {
 		Launch();
 		Assert.Contains("texture: white", Do("click PLAY"));
-		string screen = Do("wait 2");
+		string screen = Do("wait 3");
 		Assert.Contains("label: Zombies: 10", screen);
 		Assert.Contains("label: Clip: 1", screen);
 		Assert.Contains("label: 4", screen);
 		Assert.Contains("label: Life: 3", screen);
 		float[] zombies = Zombies(screen);
-		Assert.InRange(zombies.Length, 3, 5);
+		Assert.InRange(zombies.Length, 2, 3);
 		Assert.All(zombies, x => Assert.InRange(Math.Abs(x), 0.25f, 5f));
 		// 50 physics steps of 0.02
 		Assert.InRange(Math.Abs(zombies[0]) - Math.Abs(Zombies(Do("wait 1"))[0]), 0.97f, 1.03f);
