@@ -209,7 +209,7 @@ public class data : MonoBehaviour {
 	/// Writes only to storage, not to these fields. The key must match a name read in Start for it
 	/// to load next launch.
 	/// </summary>
-	public void Save(string value,int amount) {
-		EncryptedPlayerPrefs.SetInt(value,amount);
+	public void Save(string key,int value) {
+		EncryptedPlayerPrefs.SetInt(key,value);
 	}
 }
