@@ -3,8 +3,8 @@ using Soomla.Store;
 
 /// <summary>
 /// Store definition handed to SoomlaStore.Initialize. Other code finds these items by their id
-/// strings, so an id changed here must also change wherever it is looked up, such as the "gold"
-/// lookup in data.
+/// strings, so an id changed here must also change wherever it is looked up, such as the gold
+/// packs that data buys.
 /// </summary>
 public class ZAssets : IStoreAssets {
 	/// <summary>

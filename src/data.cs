@@ -52,8 +52,8 @@ public class data : MonoBehaviour {
 			SoomlaStore.Initialize(new ZAssets());
 		}
 
-		// Must come after initialization. "gold" matches ZAssets.GOLD_ITEM_ID.
-		soomlaGold = (VirtualCurrency)StoreInfo.GetItemByItemId("gold");
+		// Must come after initialization.
+		soomlaGold = (VirtualCurrency)StoreInfo.GetItemByItemId(ZAssets.GOLD_ITEM_ID);
 		soomlaGolds = soomlaGold.GetBalance();
 		StoreEvents.OnMarketPurchase += onMarketPurchase;
 
@@ -172,7 +172,7 @@ public class data : MonoBehaviour {
 	/// A negative amount takes. soomlaGolds is refreshed at once.
 	/// </summary>
 	public void GiveGold(int amount) {
-		StoreInventory.GiveItem("gold", amount);
+		StoreInventory.GiveItem(ZAssets.GOLD_ITEM_ID, amount);
 		SoomlaUpdate();
 	}
 
