@@ -48,7 +48,6 @@ public class gamelogic : MonoBehaviour
 	public GameObject[] GOmuzzle = new GameObject[10];
 	public GameObject GOzombie;
 	public GameObject GObackground;
-	private GameObject GOtodestroy;
 	
 	private float shootTime;
 	private bool shoot;
@@ -393,8 +392,7 @@ public class gamelogic : MonoBehaviour
 					
 					// Lists are ordered by spawn time, so index 0 is the oldest zombie and the
 					// closest one on that side.
-					GOtodestroy = zombiesOnLeft[0];
-					Destroy(GOtodestroy);
+					Destroy(zombiesOnLeft[0]);
 					zombiesOnLeft.RemoveAt(0);
 				}
 				// A second kill is only tried when another zombie is left on that side after the
@@ -422,8 +420,7 @@ public class gamelogic : MonoBehaviour
 						// kill zombie hit by bullet
 						TotalkillsAdd();
 						
-						GOtodestroy = zombiesOnLeft[0];
-						Destroy(GOtodestroy);
+						Destroy(zombiesOnLeft[0]);
 						zombiesOnLeft.RemoveAt(0);
 					}
 					
@@ -445,8 +442,7 @@ public class gamelogic : MonoBehaviour
 						// kill zombie hit by bullet
 						TotalkillsAdd();
 						
-						GOtodestroy = zombiesOnLeft[0];
-						Destroy(GOtodestroy);
+						Destroy(zombiesOnLeft[0]);
 						zombiesOnLeft.RemoveAt(0);
 					}
 				}
@@ -459,8 +455,7 @@ public class gamelogic : MonoBehaviour
 					// kill zombie hit by bullet
 					TotalkillsAdd();
 					
-					GOtodestroy = zombiesOnRight[0];
-					Destroy(GOtodestroy);
+					Destroy(zombiesOnRight[0]);
 					zombiesOnRight.RemoveAt(0);
 				}
 				if(zombiesOnRight.Count>0)
@@ -484,8 +479,7 @@ public class gamelogic : MonoBehaviour
 						// kill zombie hit by bullet
 						TotalkillsAdd();
 						
-						GOtodestroy = zombiesOnRight[0];
-						Destroy(GOtodestroy);
+						Destroy(zombiesOnRight[0]);
 						zombiesOnRight.RemoveAt(0);
 					}
 					
@@ -508,8 +502,7 @@ public class gamelogic : MonoBehaviour
 						// kill zombie hit by bullet
 						TotalkillsAdd();
 						
-						GOtodestroy = zombiesOnRight[0];
-						Destroy(GOtodestroy);
+						Destroy(zombiesOnRight[0]);
 						zombiesOnRight.RemoveAt(0);
 					}
 				}
@@ -811,9 +804,7 @@ public class gamelogic : MonoBehaviour
 			menuState = d.menuState;
 		}
 		
-		string button = string.Empty;
-		
-		button = "MAIN MENU";
+		string button = "MAIN MENU";
 		if(menuState == 4)
 		{GUI.Label(new Rect(sX*0.5f,sY*2,sX*4,sY*1),button,customLabel);}
 		else if(GUI.Button(new Rect(sX*0.5f,sY*2,sX*4,sY*1),button,customButton))
@@ -1286,7 +1277,7 @@ public class gamelogic : MonoBehaviour
 				tryAgainCost = (d.level*10)+3;
 				if(d.soomlaGolds>=tryAgainCost)
 				{
-					if(GUI.Button(new Rect(sX*5,sY*5.5f,sX*6,sY*1.5f),string.Empty+tryAgainCost+" credits",customButton))
+					if(GUI.Button(new Rect(sX*5,sY*5.5f,sX*6,sY*1.5f),tryAgainCost+" credits",customButton))
 					{
 						d.GiveGold(tryAgainCost*-1);
 						// set life to 1
@@ -1447,7 +1438,6 @@ public class gamelogic : MonoBehaviour
 	void OnGUI ()
 	{
 		GUI.skin = gsk;
-		GUIStyle myStyle = new GUIStyle();
 		
 		// Styles are rebuilt each OnGUI call from the skin, so font and size changes made in the
 		// GUI methods never carry into the next frame.
