@@ -336,7 +336,7 @@ public class gamelogic : MonoBehaviour
 			// The subtracted head start grows with level but is never above 0.5 s. Example: level
 			// 0 gives 0, level 10 gives 0.2, level 30 gives 0.6, clamped to 0.5. Without a data
 			// object it stays 0.
-			genextmin = (float)(level)/50f;
+			genextmin = level/50f;
 			if(genextmin>0.5f)
 			{genextmin = 0.5f;}
 		}
@@ -1441,9 +1441,9 @@ public class gamelogic : MonoBehaviour
 		
 		// Styles are rebuilt each OnGUI call from the skin, so font and size changes made in the
 		// GUI methods never carry into the next frame.
-		customButton = new GUIStyle((GUIStyle)"button");
-		customBox = new GUIStyle((GUIStyle)"box");
-		customLabel = new GUIStyle((GUIStyle)"label");
+		customButton = new GUIStyle("button");
+		customBox = new GUIStyle("box");
+		customLabel = new GUIStyle("label");
 		customLabel.font = fn;
 		customLabel.wordWrap = false;
 		customLabel.fontSize = (int)(sH*0.05f);
