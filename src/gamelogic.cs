@@ -308,13 +308,13 @@ public class gamelogic : MonoBehaviour
 	void GenerateZombie()
 	{
 		zombies--;
-		bool lr = false;
+		bool spawnLeft = false;
 		
 		// Random.Range with ints excludes the max, so values 51..99 go left: 49 in 100.
 		if(Random.Range(0,100)>50)
-		{lr = true;}
+		{spawnLeft = true;}
 
-		if(lr == true)
+		if(spawnLeft == true)
 		{
 
 			// The left list spawns at positive x and moves toward 0. The names describe the list,
@@ -330,19 +330,19 @@ public class gamelogic : MonoBehaviour
 			zombiesOnRight.Add(Instantiate(GOzombie,new Vector3(startDistance*-1,0,0),Quaternion.identity) as GameObject);
 			zombiesOnRight[zombiesOnRight.Count-1].transform.eulerAngles = new Vector3(0,90,0);
 		}
-		float genextmin = 0f;
+		float headStart = 0f;
 		if(GOdata!=null)
 		{
 			// The subtracted head start grows with level but is never above 0.5 s. Example: level
 			// 0 gives 0, level 10 gives 0.2, level 30 gives 0.6, clamped to 0.5. Without a data
 			// object it stays 0.
-			genextmin = level/50f;
-			if(genextmin>0.5f)
-			{genextmin = 0.5f;}
+			headStart = level/50f;
+			if(headStart>0.5f)
+			{headStart = 0.5f;}
 		}
 		// Next spawn time is 1 to 1.25 s ahead, minus the head start. Example: with 0.5
 		// subtracted, it is 0.5 to 0.75 s.
-		zombieGenerateNext = Time.time + Random.Range(1f,1.25f) - genextmin;
+		zombieGenerateNext = Time.time + Random.Range(1f,1.25f) - headStart;
 	}
 
 	void TotalkillsAdd()
