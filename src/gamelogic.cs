@@ -317,8 +317,7 @@ public class gamelogic : MonoBehaviour
 		if(spawnLeft == true)
 		{
 
-			// The left list spawns at positive x and moves toward 0. The names describe the list,
-			// not the screen side.
+			// The left list spawns at positive x and moves toward 0.
 			zombiesOnLeft.Add(Instantiate(GOzombie,new Vector3(startDistance,0,0),Quaternion.identity) as GameObject);
 			zombiesOnLeft[zombiesOnLeft.Count-1].transform.eulerAngles = new Vector3(0,-90,0);
 
